@@ -39,10 +39,16 @@ namespace RegistrationMessageManager
 					webResourceAvailable = true;
 				}
             
-			} catch (WebException) {
-            
+			} catch (WebException ex) {
+				if (ex.Response != null) {
+					ex.Response.Close();
+				}
 			} catch (System.Exception) {
 				webResourceAvailable = false;
+			} finally {
+				if (objWebResponse != null) {
+					objWebResponse.Close();
+				}
 			}
 
 			return webResourceAvailable;
@@ -95,11 +101,14 @@ namespace RegistrationMessageManager
 		public static bool IsNetworkAdapterAvailable()
 		{
 			bool result = false;
+			ManagementObjectSearcher objWMIService = null;
+			ManagementObjectCollection adapters = null;
 
 			try {
-				ManagementObjectSearcher objWMIService = new ManagementObjectSearcher("SELECT NetConnectionStatus FROM Win32_NetworkAdapter");
+				objWMIService = new ManagementObjectSearcher("SELECT NetConnectionStatus FROM Win32_NetworkAdapter");
+				adapters = objWMIService.Get();
 
-				foreach (ManagementObject share in objWMIService.Get()) {
+				foreach (ManagementObject share in adapters) using (share) {
 					if (share["NetConnectionStatus"] != null) {
 						if (Convert.ToInt32(share["NetConnectionStatus"], CultureInfo.InvariantCulture).Equals(2)) {
 							result = true;
@@ -107,14 +116,19 @@ namespace RegistrationMessageManager
 						}
 					}
 				}
-
-				objWMIService.Dispose();
 			} catch(System.Security.SecurityException) {
 				result = false;
 			} catch(System.InvalidCastException) {
 				result = false;
 			} catch(System.Exception) {
 				result = false;
+			} finally {
+				if (adapters != null) {
+					adapters.Dispose();
+				}
+				if (objWMIService != null) {
+					objWMIService.Dispose();
+				}
 			}
 
 			return result;

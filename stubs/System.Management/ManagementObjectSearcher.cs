@@ -1,6 +1,7 @@
 // Stand-in for Windows' WMI (System.Management) off Windows: answers a query over
 // Win32_NetworkAdapter from this machine's own network interfaces. Any other class is not supported.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 
@@ -18,7 +19,7 @@ namespace System.Management
 		/// One object per adapter, loopback left out; NetConnectionStatus is 2 (Connected) when the
 		/// adapter is up, else 0 (Disconnected).
 		/// </summary>
-		public IEnumerable<ManagementObject> Get()
+		public ManagementObjectCollection Get()
 		{
 			if (this.m_queryString == null || !this.m_queryString.Contains("Win32_NetworkAdapter", StringComparison.OrdinalIgnoreCase)) {
 				throw new NotSupportedException("only Win32_NetworkAdapter is supported off Windows");
@@ -33,7 +34,7 @@ namespace System.Management
 				}
 			}
 
-			return adapters;
+			return new ManagementObjectCollection(adapters);
 		}
 
 
@@ -46,7 +47,30 @@ namespace System.Management
 	}
 
 
-	public class ManagementObject
+	public class ManagementObjectCollection : IEnumerable, IDisposable
+	{
+		internal ManagementObjectCollection(List<ManagementObject> objects)
+		{
+			this.m_objects = objects;
+		}
+
+
+		public IEnumerator GetEnumerator()
+		{
+			return this.m_objects.GetEnumerator();
+		}
+
+
+		public void Dispose()
+		{
+		}
+
+
+		private List<ManagementObject> m_objects;
+	}
+
+
+	public class ManagementObject : IDisposable
 	{
 		internal ManagementObject(String propertyName, Object value)
 		{
@@ -64,6 +88,11 @@ namespace System.Management
 				this.m_properties.TryGetValue(propertyName, out value);
 				return value;
 			}
+		}
+
+
+		public void Dispose()
+		{
 		}
 
 
