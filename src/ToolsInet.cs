@@ -101,16 +101,16 @@ namespace RegistrationMessageManager
 		public static bool IsNetworkAdapterAvailable()
 		{
 			bool result = false;
-			ManagementObjectSearcher objWMIService = null;
+			ManagementObjectSearcher searcher = null;
 			ManagementObjectCollection adapters = null;
 
 			try {
-				objWMIService = new ManagementObjectSearcher("SELECT NetConnectionStatus FROM Win32_NetworkAdapter");
-				adapters = objWMIService.Get();
+				searcher = new ManagementObjectSearcher("SELECT NetConnectionStatus FROM Win32_NetworkAdapter");
+				adapters = searcher.Get();
 
-				foreach (ManagementObject share in adapters) using (share) {
-					if (share["NetConnectionStatus"] != null) {
-						if (Convert.ToInt32(share["NetConnectionStatus"], CultureInfo.InvariantCulture).Equals(2)) {
+				foreach (ManagementObject adapter in adapters) using (adapter) {
+					if (adapter["NetConnectionStatus"] != null) {
+						if (Convert.ToInt32(adapter["NetConnectionStatus"], CultureInfo.InvariantCulture).Equals(2)) {
 							result = true;
 							break;
 						}
@@ -126,8 +126,8 @@ namespace RegistrationMessageManager
 				if (adapters != null) {
 					adapters.Dispose();
 				}
-				if (objWMIService != null) {
-					objWMIService.Dispose();
+				if (searcher != null) {
+					searcher.Dispose();
 				}
 			}
 
