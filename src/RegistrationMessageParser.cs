@@ -78,7 +78,7 @@ namespace RegistrationMessageManager
 		/// </summary>
 		private bool loadMachinePurchaseLocations(XmlNode locationsNode, RegistrationMessageData data)
 		{
-			bool unitsLoaded = false;
+			bool locationsLoaded = false;
 
 			if (locationsNode == null) {
 				throw new ArgumentNullException("locationsNode", "argument locationsNode is null");
@@ -98,12 +98,12 @@ namespace RegistrationMessageManager
 				}
 
 				if (data.NumOfLocations > 0) {
-					unitsLoaded = true;
+					locationsLoaded = true;
 				}
 			} catch (System.Exception) {
 			}
 
-			return unitsLoaded;
+			return locationsLoaded;
 		}
 
 
